@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Publishing;
 using Microsoft.SharePoint.Utilities;
 using Microsoft.SharePoint.WebControls;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Security;
 using Microsoft.SharePoint.Utilities;
-using Microsoft.SharePoint.Workflow;
 
 namespace Evsarex.Sharepoint.Publishing.Features.Feature2
 {

@@ -14,10 +14,8 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls.WebParts;
     using Microsoft.SharePoint;
-    using Microsoft.SharePoint.Administration;
     using Microsoft.SharePoint.WebControls;
     using Microsoft.SharePoint.WebPartPages;
-    using Microsoft.SharePoint.Taxonomy;
     using Microsoft.SharePoint.Utilities;
 
     [ToolboxItemAttribute(false)]
@@ -171,6 +169,14 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
             editorParts.Add(serachBoxEditorPart);
 
             return new EditorPartCollection(editorParts);
+        }
+
+        /// <summary>
+        /// The object that the editor parts edit: this web part
+        /// </summary>
+        object IWebEditable.WebBrowsableObject
+        {
+            get { return this; }
         }
     }
 }

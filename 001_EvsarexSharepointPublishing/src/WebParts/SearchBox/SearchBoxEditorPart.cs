@@ -8,15 +8,9 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using Microsoft.SharePoint;
-    using Microsoft.SharePoint.Administration;
-    using Microsoft.SharePoint.Security;
     using Microsoft.SharePoint.WebControls;
     using Microsoft.SharePoint.Utilities;
     using Microsoft.SharePoint.WebPartPages;
-    using Microsoft.SharePoint.Portal;
-    using Microsoft.SharePoint.Portal.Layouts;
-    using Microsoft.Office.Server;
-    using Microsoft.Office.Server.Audience;
 
     class SearchBoxEditorPart : EditorPart
     {
