@@ -7,6 +7,10 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using Xunit;
+
+// Each host compiles the same site folder; Mono's ASP.NET keeps one compile folder for it.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
@@ -61,6 +65,14 @@ namespace Tests
         public Page Click(Page page, string button, params string[] nameValues)
         {
             return PostBack(page, "", "", nameValues.Concat(new[] { button, page.Value(button) }).ToArray());
+        }
+
+        /// <summary>Clicks the postback link (a link button, a tree node) whose text is given.</summary>
+        public Page Follow(Page page, string linkText)
+        {
+            Match link = Regex.Match(page.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\"[^>]*>" + Regex.Escape(linkText) + "<");
+            Assert.True(link.Success, "no link " + linkText);
+            return PostBack(page, link.Groups[1].Value, link.Groups[2].Value);
         }
 
         Uri Absolute(string path)

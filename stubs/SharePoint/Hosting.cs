@@ -1,7 +1,8 @@
 // Stand-in for SharePoint 2010's request pipeline: the HTTP module that finds the web and the item
-// of each request, maps /<web>/_layouts/ onto the site's _layouts folder and serves stored files,
-// and the virtual path provider through which ASP.NET compiles the pages and masters kept in the
-// webs, with ~masterurl/custom.master and ~masterurl/default.master resolved for the current web.
+// of each request and serves stored files, and the virtual path provider through which ASP.NET
+// compiles the pages and masters kept in the webs, with ~masterurl/custom.master and
+// ~masterurl/default.master resolved for the current web, and /<web>/_layouts/ mapped onto the
+// site's _layouts folder.
 using System;
 using System.Collections;
 using System.IO;
@@ -16,7 +17,6 @@ namespace Microsoft.SharePoint
 {
     public sealed class SPRequestModule : IHttpModule
     {
-        const string constLayouts = "/_layouts/";
         static bool providerRegistered;
 
         public void Init(HttpApplication application)
@@ -48,11 +48,8 @@ namespace Microsoft.SharePoint
                     if (listItem.ID == id) item = listItem;
             context.Items[typeof(SPContext)] = new SPContext(web, item);
 
-            string webRelative = path.Substring(web.IsRootWeb ? 0 : web.ServerRelativeUrl.Length);
             if (target is SPWeb)
                 context.Response.Redirect(web.Url + "/" + web.RootFolder.WelcomePage);
-            else if (!web.IsRootWeb && webRelative.StartsWith(constLayouts, StringComparison.OrdinalIgnoreCase))
-                context.RewritePath(webRelative, null, context.Request.Url.Query.TrimStart('?'), false);
             else if (file != null && !Compiled(file.Name))
             {
                 context.Response.ContentType = file.Name.EndsWith(".png", StringComparison.OrdinalIgnoreCase) ? "image/png"
@@ -62,20 +59,12 @@ namespace Microsoft.SharePoint
             }
         }
 
-        /// <summary>
-        /// A stored page that names its master as ~masterurl/... renders through the web's master;
-        /// every page posts back to the address it was opened at.
-        /// </summary>
+        /// <summary>A stored page that names its master as ~masterurl/... renders through the web's master.</summary>
         static void PreRequestHandlerExecute(object sender, EventArgs e)
         {
-            HttpContext context = ((HttpApplication)sender).Context;
-            var page = context.Handler as Page;
-            if (page == null) return;
-            page.PreInit += (s, args) => page.MasterPageFile = SPVirtualPathProvider.MasterUrl(page.MasterPageFile) ?? page.MasterPageFile;
-            page.PreRender += (s, args) =>
-            {
-                if (page.Form != null) page.Form.Attributes["action"] = context.Request.RawUrl;
-            };
+            var page = ((HttpApplication)sender).Context.Handler as Page;
+            if (page != null)
+                page.PreInit += (s, args) => page.MasterPageFile = SPVirtualPathProvider.MasterUrl(page.MasterPageFile) ?? page.MasterPageFile;
         }
 
         internal static bool Compiled(string name)
@@ -100,6 +89,15 @@ namespace Microsoft.SharePoint
             return virtualPath.Substring(token).Equals("~masterurl/custom.master", StringComparison.OrdinalIgnoreCase) ? web.CustomMasterUrl : web.MasterUrl;
         }
 
+        /// <summary>For /&lt;web&gt;/_layouts/... of a subweb, the site's /_layouts/...; else null.</summary>
+        static string Layouts(string virtualPath)
+        {
+            string path = VirtualPathUtility.ToAbsolute(virtualPath);
+            SPWeb web = SPSite.Farm.FindWeb(path);
+            string webRelative = path.Substring(web.IsRootWeb ? 0 : web.ServerRelativeUrl.Length);
+            return !web.IsRootWeb && webRelative.StartsWith("/_layouts/", StringComparison.OrdinalIgnoreCase) ? webRelative : null;
+        }
+
         static SPFile Find(string virtualPath)
         {
             string url = MasterUrl(virtualPath) ?? VirtualPathUtility.ToAbsolute(virtualPath);
@@ -109,18 +107,23 @@ namespace Microsoft.SharePoint
 
         public override bool FileExists(string virtualPath)
         {
-            return Find(virtualPath) != null || Previous.FileExists(virtualPath);
+            return Find(virtualPath) != null || Previous.FileExists(Layouts(virtualPath) ?? virtualPath);
         }
 
         public override VirtualFile GetFile(string virtualPath)
         {
             SPFile file = Find(virtualPath);
-            return file == null ? Previous.GetFile(virtualPath) : new StoredFile(virtualPath, file.Content);
+            if (file != null) return new StoredFile(virtualPath, file.Content);
+            string layouts = Layouts(virtualPath);
+            if (layouts == null) return Previous.GetFile(virtualPath);
+            var content = new MemoryStream();
+            using (Stream physical = Previous.GetFile(layouts).Open()) physical.CopyTo(content);
+            return new StoredFile(virtualPath, content.ToArray());
         }
 
         public override CacheDependency GetCacheDependency(string virtualPath, IEnumerable virtualPathDependencies, DateTime utcStart)
         {
-            return Find(virtualPath) != null ? null : Previous.GetCacheDependency(virtualPath, virtualPathDependencies, utcStart);
+            return Find(virtualPath) != null || Layouts(virtualPath) != null ? null : Previous.GetCacheDependency(virtualPath, virtualPathDependencies, utcStart);
         }
 
         sealed class StoredFile : VirtualFile

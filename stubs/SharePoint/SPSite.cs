@@ -87,7 +87,8 @@ namespace Microsoft.SharePoint
             MasterUrl = CustomMasterUrl = (IsRootWeb ? "" : serverRelativeUrl) + "/" + constDefaultMaster;
 
             SPList gallery = Lists.Add("Master Page Gallery", "_catalogs/masterpage", SPListTemplateType.MasterPageCatalog);
-            gallery.RootFolder.Files.Add("default.master", File.ReadAllBytes(SPUtility.GetGenericSetupPath("TEMPLATE/GLOBAL/default.master")), true);
+            foreach (string master in new[] { "default.master", "minimal.master" })
+                gallery.RootFolder.Files.Add(master, File.ReadAllBytes(SPUtility.GetGenericSetupPath("TEMPLATE/GLOBAL/" + master)), true);
             SPList documents = Lists.Add("Shared Documents", "Shared Documents", SPListTemplateType.DocumentLibrary);
             documents.RootFolder.SubFolders.Add("Forms");
             documents.RootFolder.SubFolders.Add("Reports").Files.Add("Summary.txt", new byte[0], true).Item["Title"] = "Summary";

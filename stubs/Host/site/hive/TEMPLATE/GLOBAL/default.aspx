@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~masterurl/default.master" Inherits="Microsoft.SharePoint.WebPartPages.WebPartPage, Microsoft.SharePoint, Version=14.0.0.0, Culture=neutral, PublicKeyToken=71e9bce111e9429c" %>
+<%@ Page Language="C#" MasterPageFile="~masterurl/custom.master" Inherits="Microsoft.SharePoint.WebPartPages.WebPartPage, Microsoft.SharePoint, Version=14.0.0.0, Culture=neutral, PublicKeyToken=71e9bce111e9429c" %>
 <%-- Stand-in for the home page that SharePoint 2010 gives a new web. --%>
 <asp:Content ContentPlaceHolderID="PlaceHolderPageTitle" runat="server">Home</asp:Content>
 <asp:Content ContentPlaceHolderID="PlaceHolderMain" runat="server">
