@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The site's host program on a free 127.0.0.1 port, and a browser's requests to it.</summary>
-    public sealed class Site : IDisposable
+    public class Site : IDisposable
     {
         readonly Process host;
         readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false }) { Timeout = TimeSpan.FromMinutes(3) };
@@ -75,6 +75,25 @@ namespace Tests
             return PostBack(page, link.Groups[1].Value, link.Groups[2].Value);
         }
 
+        /// <summary>Activates, or deactivates, the feature on the web ("" or "/subsite").</summary>
+        public Page ToggleFeature(string web)
+        {
+            return Click(Get(web + "/_layouts/ManageFeatures.aspx"), "ctl00$PlaceHolderMain$features$ctl00$ctl00");
+        }
+
+        /// <summary>The id of the web's list with that title, from the All Site Content page.</summary>
+        public string ListId(string web, string title)
+        {
+            return Regex.Match(Get(web + "/_layouts/viewlsts.aspx").Html, "id=\"([^\"]*)\">" + title + "<").Groups[1].Value;
+        }
+
+        /// <summary>The list item form of the web's item with that title.</summary>
+        public Page ItemForm(string web, string title)
+        {
+            Match link = Regex.Match(Get(web + "/_layouts/viewlsts.aspx").Html, "href=\"(listform.aspx[^\"]*)\">" + title + "<");
+            return Get(web + "/_layouts/" + WebUtility.HtmlDecode(link.Groups[1].Value));
+        }
+
         Uri Absolute(string path)
         {
             return new Uri(path.StartsWith("http") ? path : Url + path);
@@ -105,6 +124,12 @@ namespace Tests
         public int Status;
         public string Location;
         public string Html;
+
+        /// <summary>The text of the page's title.</summary>
+        public string Title
+        {
+            get { return WebUtility.HtmlDecode(Regex.Match(Html, "<title>(.*?)</title>", RegexOptions.Singleline).Groups[1].Value.Trim()); }
+        }
 
         /// <summary>The value of the form field with that name: a text box's text, a list's selected value.</summary>
         public string Value(string name)

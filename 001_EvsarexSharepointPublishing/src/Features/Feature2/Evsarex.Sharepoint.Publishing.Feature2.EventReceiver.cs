@@ -73,7 +73,7 @@ namespace Evsarex.Sharepoint.Publishing.Features.Feature2
             site.Update();
             try
             {
-                SPFile customMasterpage = site.GetFile(constEvsarexMasterPagePath);
+                SPFile customMasterpage = site.GetFile(site.ServerRelativeUrl.TrimEnd('/') + constEvsarexMasterPagePath);
                 customMasterpage.Delete();
 
                 SPFolder customMasterpageFolder = site.GetFolder(constmundMasterPageFilesPath);
