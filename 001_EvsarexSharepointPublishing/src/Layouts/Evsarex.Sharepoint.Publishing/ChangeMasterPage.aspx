@@ -29,7 +29,8 @@
                 <asp:RadioButton ID="rdbMSfDefaultCss" runat="server" GroupName="css" Text="Keep the current style sheet" /><br />
                 <asp:RadioButton ID="rdbSelectCss" runat="server" GroupName="css" Text="Use this style sheet:" />
                 <asp:TextBox ID="tbxCssUrl" runat="server" Width="300" />
-                <input type="button" id="iptBrowse" runat="server" value="<%$Resources:FenbeVo,browse%>" />
+                <input type="button" id="iptBrowse" runat="server" value="<%$Resources:FenbeVo,browse%>"
+                    onclick="SP.UI.ModalDialog.showModalDialog({ url: 'UrlPicker.aspx', dialogReturnValueCallback: function (result, value) { if (result == SP.UI.DialogResult.OK) document.getElementById('ctl00_PlaceHolderMain_tbxCssUrl').value = value; } });" />
             </td>
         </tr>
     </table>

@@ -17,7 +17,8 @@
                 <asp:Literal ID="litwelkom" runat="server" Text="<%$Resources:FenbeVo,welkom%>" /><br />
                 <asp:Literal ID="Literal1" runat="server" Text="<%$Resources:FenbeVo,url%>" />
                 <asp:TextBox ID="tbxWelcomePageUrl" runat="server" Width="300" />
-                <input type="button" id="iptBrowse" runat="server" value="<%$Resources:FenbeVo,browse%>" />
+                <input type="button" id="iptBrowse" runat="server" value="<%$Resources:FenbeVo,browse%>"
+                    onclick="SP.UI.ModalDialog.showModalDialog({ url: 'UrlPicker.aspx', dialogReturnValueCallback: function (result, value) { if (result == SP.UI.DialogResult.OK) document.getElementById('ctl00_PlaceHolderMain_tbxWelcomePageUrl').value = value; } });" />
             </td>
         </tr>
     </table>

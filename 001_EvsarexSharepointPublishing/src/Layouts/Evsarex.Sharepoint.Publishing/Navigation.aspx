@@ -25,7 +25,8 @@
                 <asp:TextBox ID="tbxTitle" runat="server" /><br />
                 <asp:Literal ID="litUrl" runat="server" Text="<%$Resources:FenbeVo,url%>" />
                 <asp:TextBox ID="tbxUrl" runat="server" Width="300" />
-                <input type="button" id="inptbrowse" runat="server" value="<%$Resources:FenbeVo,browse%>" /><br />
+                <input type="button" id="inptbrowse" runat="server" value="<%$Resources:FenbeVo,browse%>"
+                    onclick="SP.UI.ModalDialog.showModalDialog({ url: 'UrlPicker.aspx', dialogReturnValueCallback: function (result, value) { if (result == SP.UI.DialogResult.OK) document.getElementById('ctl00_PlaceHolderMain_tbxUrl').value = value; } });" /><br />
                 <asp:CheckBox ID="chBxExternalLink" runat="server" Text="External link" />
                 <asp:CheckBox ID="chBxNewWindow" runat="server" Text="Open in new window" /><br />
                 <asp:Literal ID="litUser" runat="server" Text="<%$Resources:FenbeVo,user%>" />
