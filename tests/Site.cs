@@ -70,7 +70,7 @@ namespace Tests
         /// <summary>Clicks the postback link (a link button, a tree node) whose text is given.</summary>
         public Page Follow(Page page, string linkText)
         {
-            Match link = Regex.Match(page.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\"[^>]*>" + Regex.Escape(linkText) + "<");
+            Match link = Regex.Match(WebUtility.HtmlDecode(page.Html), "__doPostBack\\('([^']*)','([^']*)'\\)\"[^>]*>" + Regex.Escape(linkText) + "<");
             Assert.True(link.Success, "no link " + linkText);
             return PostBack(page, link.Groups[1].Value, link.Groups[2].Value);
         }
@@ -106,7 +106,7 @@ namespace Tests
             {
                 Url = request.RequestUri.ToString(),
                 Status = (int)response.StatusCode,
-                Location = response.Headers.Location == null ? null : response.Headers.Location.ToString(),
+                Location = response.Headers.Location == null ? null : response.Headers.Location.OriginalString,
                 Html = response.Content.ReadAsStringAsync().Result
             };
         }

@@ -11,6 +11,8 @@ namespace Microsoft.SharePoint.Search.Internal.WebControls
 {
     public class CoreResultsWebPart : WebPart
     {
+        string results;
+
         protected override void CreateChildControls()
         {
             string query = Page.Request.QueryString["k"];
@@ -24,7 +26,14 @@ namespace Microsoft.SharePoint.Search.Internal.WebControls
             foreach (var hit in hits)
                 html.AppendFormat("<li><a href=\"{0}\">{1}</a></li>", HttpUtility.HtmlAttributeEncode(hit.Url), HttpUtility.HtmlEncode(hit.Title));
             html.Append("</ul>");
-            Controls.Add(new LiteralControl(hits.Any() ? html.ToString() : "<p class=\"srch-noresults\">No results matching your search were found.</p>"));
+            results = hits.Any() ? html.ToString() : "<p class=\"srch-noresults\">No results matching your search were found.</p>";
+        }
+
+        /// <summary>Mono's WebPart can't render its frame (its Direction is not implemented): the results alone.</summary>
+        protected override void Render(HtmlTextWriter writer)
+        {
+            EnsureChildControls();
+            writer.Write(results);
         }
     }
 }

@@ -96,6 +96,7 @@ namespace Microsoft.SharePoint.WebPartPages
                 Dictionary<string, object> settings;
                 if (page != null && page.WebPartSettings.TryGetValue(part.ID, out settings))
                     foreach (var setting in settings) part.GetType().GetProperty(setting.Key).SetValue(part, setting.Value, null);
+                CreatePartControls(part);
             }
             string open = Page.Request.Form[UniqueID + "$edit"];
             if (!string.IsNullOrEmpty(open)) OpenToolPane(open, false);
@@ -106,12 +107,30 @@ namespace Microsoft.SharePoint.WebPartPages
             WebPart part = WebParts.First(p => p.ID == webPartId);
             editing = webPartId;
             editorParts = ((IWebEditable)part).CreateEditorParts().Cast<EditorPart>().ToList();
+            // Mono's EditorPart has no setters for these; its OnPreRender wants a zone.
             FieldInfo webPartToEdit = typeof(EditorPart).GetField("webPartToEdit", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo zone = typeof(EditorPart).GetField("zone", BindingFlags.Instance | BindingFlags.NonPublic);
             foreach (EditorPart editorPart in editorParts)
             {
                 webPartToEdit.SetValue(editorPart, part);
+                zone.SetValue(editorPart, this);
                 Controls.Add(editorPart);
+                CreatePartControls(editorPart);
                 if (sync) editorPart.SyncChanges();
+            }
+        }
+
+        /// <summary>
+        /// Mono's Part keeps the controls that a part creates in a collection of its own, which the
+        /// page never walks: they move into the part's control tree.
+        /// </summary>
+        static void CreatePartControls(Part part)
+        {
+            typeof(Control).GetMethod("EnsureChildControls", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(part, null);
+            foreach (Control child in part.Controls.Cast<Control>().ToList())
+            {
+                part.Controls.Remove(child);
+                ((Control)part).Controls.Add(child);
             }
         }
 

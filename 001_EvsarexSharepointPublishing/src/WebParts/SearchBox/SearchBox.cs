@@ -26,6 +26,7 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
         string scope;
         string scopeOption;
 
+        [Personalizable(PersonalizationScope.Shared)]
         public string SetUrl
         {
             get { return setUrl;}
@@ -37,6 +38,7 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
         string setImageUrl = constBtnImageUrl;
         string setUrl;
 
+        [Personalizable(PersonalizationScope.Shared)]
         public string Scope
         {
             get
@@ -49,6 +51,7 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
             }
         }
 
+        [Personalizable(PersonalizationScope.Shared)]
         public string ScopeOption
         {
             get
@@ -66,6 +69,7 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
             }
         }
 
+        [Personalizable(PersonalizationScope.Shared)]
         public string SetImageUrl
         {
             get
