@@ -145,8 +145,6 @@ namespace Microsoft.SharePoint
             this.items = items.ToList();
         }
 
-        public int Count { get { return items.Count; } }
-
         public IEnumerator GetEnumerator()
         {
             return items.GetEnumerator();
@@ -200,8 +198,6 @@ namespace Microsoft.SharePoint
             this.parent = parent;
         }
 
-        public int Count { get { return All.Count; } }
-
         public IEnumerator GetEnumerator()
         {
             return All.GetEnumerator();
@@ -237,7 +233,6 @@ namespace Microsoft.SharePoint
         public string Name { get; private set; }
         public SPFolder ParentFolder { get; private set; }
         public string Url { get { return ParentFolder.Url == "" ? Name : ParentFolder.Url + "/" + Name; } }
-        public string ServerRelativeUrl { get { return ParentFolder.ParentWeb.ServerRelativeUrl.TrimEnd('/') + "/" + Url; } }
         public SPListItem Item { get; private set; }
         public bool InDocumentLibrary { get { return Item != null; } }
 
@@ -282,8 +277,6 @@ namespace Microsoft.SharePoint
                 return file;
             }
         }
-
-        public int Count { get { return All.Count; } }
 
         public SPFile Add(string nameOrUrl, byte[] content, bool overwrite)
         {
