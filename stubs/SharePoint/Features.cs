@@ -126,9 +126,7 @@ namespace Microsoft.SharePoint
                         list.Fields.Add(SiteColumn(fieldName));
                     break;
                 case "Module":
-                    SPFolder folder = web.RootFolder;
-                    foreach (string part in (Text(element, "Url") ?? "").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-                        folder = folder.SubFolders.Find(part) ?? folder.SubFolders.Add(part);
+                    SPFolder folder = web.RootFolder.EnsureFolder(Text(element, "Url") ?? "");
                     foreach (XElement fileElement in element.Elements().Where(e => e.Name.LocalName == "File"))
                     {
                         string source = Path.Combine(featureFolder, Text(element, "Path") ?? "", Text(fileElement, "Path") ?? Text(fileElement, "Url"));

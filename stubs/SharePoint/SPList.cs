@@ -47,10 +47,7 @@ namespace Microsoft.SharePoint
         /// <summary>Creates a list whose root folder is at the web-relative URL (made as needed).</summary>
         internal SPList Add(string title, string url, SPListTemplateType type)
         {
-            SPFolder folder = web.RootFolder;
-            foreach (string part in url.Split('/'))
-                folder = folder.SubFolders.Find(part) ?? folder.SubFolders.Add(part);
-            var list = new SPList(web, title, folder, type);
+            var list = new SPList(web, title, web.RootFolder.EnsureFolder(url), type);
             All.Add(list);
             return list;
         }
@@ -180,6 +177,15 @@ namespace Microsoft.SharePoint
         public void Delete()
         {
             ParentFolder.SubFolders.All.Remove(this);
+        }
+
+        /// <summary>The folder at the URL below this one, made where it is missing.</summary>
+        internal SPFolder EnsureFolder(string url)
+        {
+            SPFolder folder = this;
+            foreach (string part in url.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                folder = folder.SubFolders.Find(part) ?? folder.SubFolders.Add(part);
+            return folder;
         }
 
         internal IEnumerable<SPFile> AllFiles()

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Web;
-using System.Web.Hosting;
 using Microsoft.SharePoint.Navigation;
 using Microsoft.SharePoint.Utilities;
 
