@@ -217,9 +217,10 @@ namespace Evsarex.Sharepoint.Publishing
 			String defaultNewPage = GetTemplate();
 
 			streamWriterForNewPage.Write(defaultNewPage);
-			// Flush pushes the writer's buffered template text into the MemoryStream before the
-			// stream is handed to the upload.
+			// Flush pushes the writer's buffered template text into the MemoryStream, and the
+			// stream is rewound so that the upload reads the template from its start.
 			streamWriterForNewPage.Flush();
+			memoryStreamForNewPage.Position = 0;
 
 			// The file name is the text box value plus .aspx, so "NewsLayout" becomes
 			// "NewsLayout.aspx". The true argument overwrites an existing file of that name.

@@ -306,7 +306,6 @@ namespace Microsoft.SharePoint
         public SPFile Add(string nameOrUrl, Stream content, bool overwrite)
         {
             var buffer = new MemoryStream();
-            if (content.CanSeek) content.Position = 0;
             content.CopyTo(buffer);
             return Add(nameOrUrl, buffer.ToArray(), overwrite);
         }
