@@ -48,6 +48,14 @@ namespace Tests
         }
 
         [Fact]
+        public void DeleteUpAndDownDoNothingWithoutASelectedNode()
+        {
+            Page page = site.Get(constPage);
+            foreach (string link in new[] { "Delete", "Up", "Down" })
+                Assert.Equal(200, site.Follow(page, link).Status);
+        }
+
+        [Fact]
         public void ASubwebShowsItsParentsNodesWhileItInherits()
         {
             Page page = site.Get("/subsite" + constPage);

@@ -217,6 +217,8 @@ namespace Evsarex.Sharepoint.Publishing
 
         protected void DeleteNode(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(trvTopNav.SelectedValue)) return;
+
             SPWeb w = SPContext.Current.Web;
 
             SPNavigationNodeCollection nodesCol = w.Navigation.TopNavigationBar;
@@ -241,6 +243,8 @@ namespace Evsarex.Sharepoint.Publishing
 
         protected void GoDown(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(trvTopNav.SelectedValue)) return;
+
             SPWeb w = SPContext.Current.Web;
 
             SPNavigationNodeCollection nodesCol = w.Navigation.TopNavigationBar;
@@ -279,6 +283,8 @@ namespace Evsarex.Sharepoint.Publishing
 
         protected void GoUp(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(trvTopNav.SelectedValue)) return;
+
             SPWeb w = SPContext.Current.Web;
 
             SPNavigationNodeCollection nodesCol = w.Navigation.TopNavigationBar;
