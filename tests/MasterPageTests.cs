@@ -35,6 +35,9 @@ namespace Tests
             string subweb = site.Get("/subsite/default.aspx").Html;
             Assert.Contains("class=\"minimal-master\"", subweb);
             Assert.Contains("href=\"/Style Library/site.css\"", subweb);
+
+            site.Click(site.Get(constPage), constPrefix + "btnok", constPrefix + "css", "rdbMSfDefaultCss");
+            Assert.DoesNotContain("site.css", site.Get("/default.aspx").Html);
         }
     }
 }

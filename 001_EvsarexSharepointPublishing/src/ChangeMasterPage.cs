@@ -111,6 +111,11 @@ namespace Evsarex.Sharepoint.Publishing
 
             }
 
+            if (rdbMSfDefaultCss.Checked)
+            {
+                w.AlternateCssUrl = string.Empty;
+            }
+
             if (rdbSelectCss.Checked)
             {
                 w.AlternateCssUrl = tbxCssUrl.Text;

@@ -26,7 +26,7 @@
             </td>
             <td>
                 <asp:RadioButton ID="rdbAltParentCss" runat="server" GroupName="css" Text="Inherit the alternate CSS URL of the parent site" /><br />
-                <asp:RadioButton ID="rdbMSfDefaultCss" runat="server" GroupName="css" Text="Keep the current style sheet" /><br />
+                <asp:RadioButton ID="rdbMSfDefaultCss" runat="server" GroupName="css" Text="Use the default style sheet" /><br />
                 <asp:RadioButton ID="rdbSelectCss" runat="server" GroupName="css" Text="Use this style sheet:" />
                 <asp:TextBox ID="tbxCssUrl" runat="server" Width="300" />
                 <input type="button" id="iptBrowse" runat="server" value="<%$Resources:FenbeVo,browse%>"
