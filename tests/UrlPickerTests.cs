@@ -35,6 +35,13 @@ namespace Tests
         }
 
         [Fact]
+        public void TheListNodeGivesTheUrlOfItsRootFolder()
+        {
+            Page page = site.PostBack(site.Follow(site.Get(constPage), "Master Page Gallery"), "ctl00$PlaceHolderMain$trvMain", "sel|0");
+            Assert.Equal("_catalogs/masterpage", page.Value(constBox));
+        }
+
+        [Fact]
         public void AQuoteInTheUrlStaysInsideTheScriptString()
         {
             Page closed = site.Click(site.Get(constPage), "ctl00$PlaceHolderMain$btnOk", constBox, "it's \"here\"\\");

@@ -82,7 +82,7 @@ namespace Evsarex.Sharepoint.Publishing
 			TreeNode folderNode;
 			if (list == null)return;
 			folder = list.RootFolder;
-			folderNode = new TreeNode(list.Title, list.Title);
+			folderNode = new TreeNode(list.Title, folder.Url);
 			LoadFolderNodes(folder, folderNode);
 			trvMain.Nodes.Add(folderNode);
 			folderNode.Expand();
