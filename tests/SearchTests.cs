@@ -99,6 +99,8 @@ namespace Tests
         public void TheSiteScopeNeedsNoItemAndSearchesOnTheResultsPage()
         {
             site.ToggleFeature("/subsite");
+            Page subweb = ChooseScope(site.Follow(site.Get("/subsite" + constDesign), "Edit"), "List or library");
+            Assert.Contains("<option value=\"" + site.Url + "/subsite/Pages\">Pages</option>", subweb.Html);
             Page editor = ChooseScope(site.Follow(site.Get(constDesign), "Edit"), "List or library");
             editor = ChooseScope(editor, site.Url);
             Assert.Contains("<span class=\"aspNetDisabled\">Choose item</span>", editor.Html);

@@ -74,7 +74,6 @@ namespace Microsoft.SharePoint
         public bool Hidden { get; set; }
         public string ImageUrl { get { return "/_layouts/images/itdl.png"; } }
         public SPWeb ParentWeb { get; private set; }
-        public string ParentWebUrl { get { return ParentWeb.ServerRelativeUrl; } }
         public SPFolder RootFolder { get; private set; }
         public SPFieldCollection Fields { get; private set; }
         internal SPListTemplateType TemplateType { get; private set; }

@@ -102,7 +102,7 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
 
                 foreach (SPList libr in lists)
                 {
-                    ddlChooseItem.Items.Add(new ListItem(libr.Title, libr.ParentWeb.Site.Url + libr.ParentWebUrl + libr.RootFolder.Url));
+                    ddlChooseItem.Items.Add(new ListItem(libr.Title, libr.ParentWeb.Url + "/" + libr.RootFolder.Url));
                 }
             }
             else if (ddlScopes.SelectedIndex == 0)
