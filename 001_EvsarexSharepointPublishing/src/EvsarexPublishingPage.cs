@@ -35,6 +35,7 @@ namespace Evsarex.Sharepoint.Publishing
         /// </summary>
         protected override void OnLoad(System.EventArgs e)
         {
+            base.OnLoad(e);
             SPRibbon ribbon = SPRibbon.GetCurrent(this.Page);
             if (ribbon != null)
             {
@@ -82,7 +83,10 @@ namespace Evsarex.Sharepoint.Publishing
                             item[fieldControl.FieldName] = fieldControl.BaseControl.Value;
                             item.Update();
                         }
-                        catch { }
+                        catch
+                        {
+                            throw;
+                        }
                     }
                 }
                 SPContext.Current.Web.AllowUnsafeUpdates = false;
