@@ -108,8 +108,6 @@ namespace Microsoft.SharePoint
         public SPListCollection Lists { get; private set; }
         public SPNavigation Navigation { get; private set; }
         public Hashtable AllProperties { get; private set; }
-        /// <summary>The same property bag as AllProperties.</summary>
-        public Hashtable Properties { get { return AllProperties; } }
         public bool AllowUnsafeUpdates { get; set; }
         public SPFeatureCollection Features { get; private set; }
 

@@ -68,8 +68,8 @@ namespace Evsarex.Sharepoint.Publishing.Features.Feature2
             rootFolder.WelcomePage = site.AllProperties[constPropertyForOldWelcomePage].ToString();
             rootFolder.Update();
 
-            site.Properties.Remove(constPropertyForOldCustomMaster);
-            site.Properties.Remove(constPropertyForOldWelcomePage);
+            site.AllProperties.Remove(constPropertyForOldCustomMaster);
+            site.AllProperties.Remove(constPropertyForOldWelcomePage);
             site.Update();
             try
             {
