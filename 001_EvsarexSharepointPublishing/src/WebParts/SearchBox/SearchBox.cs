@@ -148,13 +148,13 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
 
             writer.Write("<td>");
 
-            imgBtnSearch.RenderControl(writer);
-
             imgBtnSearch.Attributes.Add("style", "float:left");
+
+            imgBtnSearch.RenderControl(writer);
 
             writer.Write("</td>");
 
-            writer.Write("</td></tr></table>");
+            writer.Write("</tr></table>");
 
         }
 
