@@ -140,9 +140,11 @@ namespace Evsarex.Sharepoint.Publishing
             {
                 string path = SPUtility.GetGenericSetupPath(constBasicPagePath);
 
-                FileStream fs = new FileStream(path, FileMode.Open);
-                SPFile Sitefile = sa.Files.Add(sa.Url + "/" + tbxPageUrlName.Text + constAspxExtention, fs);
-                fs.Close();
+                SPFile Sitefile;
+                using (FileStream fs = new FileStream(path, FileMode.Open))
+                {
+                    Sitefile = sa.Files.Add(sa.Url + "/" + tbxPageUrlName.Text + constAspxExtention, fs);
+                }
 
                 startPage = Sitefile.Item;
                 startPage[constContentType] = constBasePageLayout;
