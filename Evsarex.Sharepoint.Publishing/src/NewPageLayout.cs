@@ -104,22 +104,22 @@ namespace Evsarex.Sharepoint.Publishing
 
 			SPWeb web = SPContext.Current.Web;
 
-			// fieldCollection holds every available content type. fieldCollection1 records the
-			// group names already added, so each group appears once in ddlContentGroup, in order
-			// of first appearance.
-			var fieldCollection = new ArrayList();
-			var fieldCollection1 = new ArrayList();
+			// contentTypes holds every available content type. groupNames records the group names
+			// already added, so each group appears once in ddlContentGroup, in order of first
+			// appearance.
+			var contentTypes = new ArrayList();
+			var groupNames = new ArrayList();
 
 			foreach (SPContentType contentype in web.AvailableContentTypes)
 			{
-				fieldCollection.Add(contentype);
+				contentTypes.Add(contentype);
 			}
-			foreach (SPContentType field in fieldCollection)
+			foreach (SPContentType contentType in contentTypes)
 			{
-				if (!(fieldCollection1.Contains(field.Group)))
+				if (!(groupNames.Contains(contentType.Group)))
 				{
-					fieldCollection1.Add(field.Group);
-					ddlContentGroup.Items.Add(field.Group);
+					groupNames.Add(contentType.Group);
+					ddlContentGroup.Items.Add(contentType.Group);
 				}
 			}
 
