@@ -95,8 +95,6 @@ namespace Evsarex.Sharepoint.Publishing
         /// <param name="tnode">TreeNode</param>
         protected void GetChildNode(SPNavigationNode node, TreeNode tnode)
         {
-            SPWeb w = SPContext.Current.Web;
-
             TreeNode child = tnode;
 
             SPNavigationNodeCollection nodes = node.Children;
@@ -155,48 +153,48 @@ namespace Evsarex.Sharepoint.Publishing
 
                 SPNavigationNodeCollection nodesCol = w.Navigation.TopNavigationBar;
 
-                SPNavigationNode node;
+                SPNavigationNode parentNode;
 
-                SPNavigationNode node2 = null;
+                SPNavigationNode titleNode = null;
 
                 if (btnAddTitle.CommandArgument == constAddCommand)
                 {
-                    node2 = new SPNavigationNode(tbxTitle.Text, tbxUrl.Text, chBxExternalLink.Checked);
+                    titleNode = new SPNavigationNode(tbxTitle.Text, tbxUrl.Text, chBxExternalLink.Checked);
 
                     if (trvTopNav.SelectedValue != string.Empty)
                     {
-                        node = nodesCol.Navigation.GetNodeById((int.Parse(trvTopNav.SelectedValue)));
+                        parentNode = nodesCol.Navigation.GetNodeById(int.Parse(trvTopNav.SelectedValue));
 
-                        node.Children.AddAsLast(node2);
+                        parentNode.Children.AddAsLast(titleNode);
 
-                        node.Update();
+                        parentNode.Update();
                     }
                     else
                     {
-                        nodesCol.AddAsLast(node2);
+                        nodesCol.AddAsLast(titleNode);
                     }
 
 
                     if (chBxNewWindow.Checked)
                     {
-                        if (node2.Properties.ContainsKey(constPropertyTarget))
+                        if (titleNode.Properties.ContainsKey(constPropertyTarget))
                         {
-                            node2.Properties.Remove(constPropertyTarget);
+                            titleNode.Properties.Remove(constPropertyTarget);
                         }
-                        node2.Properties[constPropertyTarget] = constTargetBlankValue;
+                        titleNode.Properties[constPropertyTarget] = constTargetBlankValue;
                     }
                 }
                 else if (btnAddTitle.CommandArgument == constEditCommand)
                 {
-                    node2 = nodesCol.Navigation.GetNodeById(Convert.ToInt32(trvTopNav.SelectedValue));
+                    titleNode = nodesCol.Navigation.GetNodeById(Convert.ToInt32(trvTopNav.SelectedValue));
 
-                    node2.Title = tbxTitle.Text;
+                    titleNode.Title = tbxTitle.Text;
 
-                    node2.Url = tbxUrl.Text;
+                    titleNode.Url = tbxUrl.Text;
                 }
 
 
-                node2.Update();
+                titleNode.Update();
 
                 trvTopNav.Nodes.Clear();
 
@@ -265,7 +263,7 @@ namespace Evsarex.Sharepoint.Publishing
                 selectedNodeIndex += 1;
             }
 
-            string node0ValuePath = trvTopNav.SelectedNode.ValuePath;
+            string selectedValuePath = trvTopNav.SelectedNode.ValuePath;
 
             if(selectedNodeIndex != selectedNode.Parent.Children.Count-1)
             {
@@ -278,7 +276,7 @@ namespace Evsarex.Sharepoint.Publishing
 
             LoadTree();
 
-            trvTopNav.FindNode(node0ValuePath).Selected = true;
+            trvTopNav.FindNode(selectedValuePath).Selected = true;
         }
 
         protected void GoUp(object sender, EventArgs e)
@@ -304,7 +302,7 @@ namespace Evsarex.Sharepoint.Publishing
                 selectedNodeIndex += 1;
             }
 
-            string node0ValuePath = trvTopNav.SelectedNode.ValuePath;
+            string selectedValuePath = trvTopNav.SelectedNode.ValuePath;
 
             if (selectedNodeIndex - 2 < 0)
             {
@@ -323,7 +321,7 @@ namespace Evsarex.Sharepoint.Publishing
 
             LoadTree();
 
-           trvTopNav.FindNode(node0ValuePath).Selected = true;
+           trvTopNav.FindNode(selectedValuePath).Selected = true;
 
         }
 
