@@ -31,8 +31,6 @@ namespace Evsarex.Sharepoint.Publishing
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            SPSite sCol = SPContext.Current.Site;
-
             SPWeb w = SPContext.Current.Web;
 
             if (w.IsRootWeb)
@@ -79,8 +77,6 @@ namespace Evsarex.Sharepoint.Publishing
 
         protected void SaveSettings(object sender, EventArgs e)
         {
-            SPSite sCol = SPContext.Current.Site;
-
             SPWeb w = SPContext.Current.Web;
 
             string sitemasterpageCatalogUrl = w.ServerRelativeUrl + constMasterPageCatalogPath;
