@@ -106,7 +106,7 @@ namespace Evsarex.Sharepoint.Publishing
         protected void CreateNewPage(object sender, EventArgs e)
         {
             SPWeb web = SPContext.Current.Web;
-            SPFolder sa;
+            SPFolder pagesFolder;
             SPListItem startPage;
             if (!SPUrlUtility.IsLegalFileName(tbxPageUrlName.Text + constAspxExtention))
             {
@@ -115,24 +115,22 @@ namespace Evsarex.Sharepoint.Publishing
             String listID = Request.QueryString[constList];
             if (String.IsNullOrEmpty(listID))
             {
-                sa = web.GetFolder(constDeafaultLibraryName);
+                pagesFolder = web.GetFolder(constDeafaultLibraryName);
             }
             else
             {
-                sa = web.Lists[new Guid(listID)].RootFolder;
+                pagesFolder = web.Lists[new Guid(listID)].RootFolder;
             }
 
             string strContentTypeId = Request.QueryString[constContentTypeId];
             SPContentTypeId cTypeId = new SPContentTypeId(strContentTypeId);
 
-            SPFileCollection filecoll = sa.Files;
-
             if (lstbxPageTemplatePicker.SelectedValue != constBasePageLayout)
             {
                 SPFile documentPageLayout = web.GetFile(lstbxPageTemplatePicker.SelectedValue);
-                sa.Files.Add(tbxPageUrlName.Text + constAspxExtention, documentPageLayout.OpenBinary(), true);
+                pagesFolder.Files.Add(tbxPageUrlName.Text + constAspxExtention, documentPageLayout.OpenBinary(), true);
 
-                SPFile Sitefile = sa.Files[sa.Url + "/" + tbxPageUrlName.Text + constAspxExtention];
+                SPFile Sitefile = pagesFolder.Files[pagesFolder.Url + "/" + tbxPageUrlName.Text + constAspxExtention];
                 startPage = Sitefile.Item;
                 startPage[constContentType] = web.AvailableContentTypes[cTypeId.Parent].Name;
             }
@@ -143,7 +141,7 @@ namespace Evsarex.Sharepoint.Publishing
                 SPFile Sitefile;
                 using (FileStream fs = new FileStream(path, FileMode.Open))
                 {
-                    Sitefile = sa.Files.Add(sa.Url + "/" + tbxPageUrlName.Text + constAspxExtention, fs);
+                    Sitefile = pagesFolder.Files.Add(pagesFolder.Url + "/" + tbxPageUrlName.Text + constAspxExtention, fs);
                 }
 
                 startPage = Sitefile.Item;
@@ -155,7 +153,7 @@ namespace Evsarex.Sharepoint.Publishing
             web.AllowUnsafeUpdates = true;
             startPage.Update();
             web.AllowUnsafeUpdates = false;
-            Response.Redirect(web.Url + "/" + sa.Url + "/" + tbxPageUrlName.Text + constAspxExtention);
+            Response.Redirect(web.Url + "/" + pagesFolder.Url + "/" + tbxPageUrlName.Text + constAspxExtention);
         }
 
         protected void DoCancel(object sender, EventArgs e)
