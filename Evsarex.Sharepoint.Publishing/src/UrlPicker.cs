@@ -46,15 +46,11 @@ namespace Evsarex.Sharepoint.Publishing
 			// already built.
 			if (IsPostBack)return;
 
-			SPWeb web = null;
-			web = SPContext.Current.Web;
+			SPWeb web = SPContext.Current.Web;
 			tbxUrl.Text = web.RootFolder.WelcomePage;
 
 			TreeNode rootNode = new TreeNode(web.Title, null, null, null, constTarget);
 			trvLeft.Nodes.Add(rootNode);
-
-			TreeNode lastFolderNode = rootNode;
-			
 
 			foreach (SPList list in web.Lists)
 			{
@@ -62,8 +58,8 @@ namespace Evsarex.Sharepoint.Publishing
 				{
 					// Each list node's value is the list title, which ListSelected later passes to
 					// TryGetList to find the list again.
-					rootNode = new TreeNode(list.Title, list.Title, list.ImageUrl, null, constTarget);
-					lastFolderNode.ChildNodes.Add(rootNode);
+					TreeNode listNode = new TreeNode(list.Title, list.Title, list.ImageUrl, null, constTarget);
+					rootNode.ChildNodes.Add(listNode);
 				}
 			}
 		}
@@ -75,8 +71,7 @@ namespace Evsarex.Sharepoint.Publishing
 		{
 			// The right tree is cleared first; if no list has the selected title, it stays empty.
 			trvMain.Nodes.Clear();
-			SPWeb web = null;
-			web = SPContext.Current.Web;
+			SPWeb web = SPContext.Current.Web;
 			SPList list = web.Lists.TryGetList(trvLeft.SelectedValue);
 			SPFolder folder;
 			TreeNode folderNode;
