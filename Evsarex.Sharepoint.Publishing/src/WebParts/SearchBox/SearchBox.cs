@@ -116,7 +116,7 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
         {
             if (string.IsNullOrEmpty(SetUrl))
             {
-                string targetUrl = HttpContext.Current.Request.Url.AbsolutePath.ToString();
+                string targetUrl = HttpContext.Current.Request.Url.AbsolutePath;
 
                 HttpContext.Current.Response.Redirect(targetUrl + "?k=" + HttpUtility.UrlEncode(tbxSearch.Text) + "&u=" + HttpUtility.UrlEncode(ScopeOption));
             }
@@ -131,11 +131,11 @@ namespace Evsarex.Sharepoint.Publishing.WebParts.SearchBox
             //if the returned URL has "k" QueryString, we want to read the query string and set the value of the search box to query string
             if (HttpContext.Current.Request.QueryString["k"] != null)
             {
-                tbxSearch.Text = HttpContext.Current.Request.QueryString["k"].ToString();
+                tbxSearch.Text = HttpContext.Current.Request.QueryString["k"];
 
                 if(!string.IsNullOrEmpty(HttpContext.Current.Request.QueryString["u"]))
                 {
-                    Scope = HttpUtility.UrlEncode(HttpContext.Current.Request.QueryString["u"]).ToString();
+                    Scope = HttpUtility.UrlEncode(HttpContext.Current.Request.QueryString["u"]);
                 }
 
             }
