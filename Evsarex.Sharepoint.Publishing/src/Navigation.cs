@@ -95,7 +95,7 @@ namespace Evsarex.Sharepoint.Publishing
         /// <param name="tnode">TreeNode</param>
         protected void GetChildNode(SPNavigationNode node, TreeNode tnode)
         {
-            TreeNode child = tnode;
+            TreeNode parentTreeNode = tnode;
 
             SPNavigationNodeCollection nodes = node.Children;
 
@@ -103,7 +103,7 @@ namespace Evsarex.Sharepoint.Publishing
             {
                 tnode = new TreeNode(n.Title, n.Id.ToString(), GetIconFile(n));
 
-                child.ChildNodes.Add(tnode);
+                parentTreeNode.ChildNodes.Add(tnode);
 
                 GetChildNode(n, tnode);
             }
