@@ -44,10 +44,10 @@ namespace Evsarex.Sharepoint.Publishing.Features.Feature2
         public override void FeatureDeactivating(SPFeatureReceiverProperties properties)
         {
             SPWeb site = (SPWeb)properties.Feature.Parent;
-            SPList pagelibrary = site.Lists.TryGetList(Localization.GetValue(constResource, constListPageLayoutTitle));
-            if (pagelibrary != null)
+            SPList pageLayoutLibrary = site.Lists.TryGetList(Localization.GetValue(constResource, constListPageLayoutTitle));
+            if (pageLayoutLibrary != null)
             {
-                pagelibrary.Delete();
+                pageLayoutLibrary.Delete();
             }
 
             SPList pageslibrary = site.Lists.TryGetList(Localization.GetValue(constResource, constListPagesTitle));
